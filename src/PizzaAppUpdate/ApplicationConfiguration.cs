@@ -1,0 +1,15 @@
+namespace PizzaAppUpdate
+{
+    static class ApplicationConfiguration
+    {
+        /// <summary>
+        ///  Initializes the application configuration for a Windows Forms application.
+        /// </summary>
+        public static void Initialize()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.SetHighDpiMode(HighDpiMode.SystemAware);
+        }
+    }
+}
