@@ -9,7 +9,9 @@ namespace PizzaAppUpdate
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+#if NETCOREAPP
             Application.SetHighDpiMode(HighDpiMode.SystemAware);
+#endif
         }
     }
 }
