@@ -37,7 +37,7 @@ namespace PizzaApplication.Forms
             }
 
             path = System.IO.Path.GetDirectoryName(assembly.Location);
-            checkVersion = path + "\\CheckVersion.txt";
+            checkVersion = System.IO.Path.Combine(path, "CheckVersion.txt");
             lblPath2.Text = checkVersion;
             if (System.IO.File.Exists(checkVersion))
             {
@@ -48,9 +48,8 @@ namespace PizzaApplication.Forms
                     {
                         string current = updateInfo.CurrentVersion;
                         string newVersion = updateInfo.NewVersion;
-                        appPath = path + "\\" + updateInfo.ProccessName + ".exe";
+                        appPath = System.IO.Path.Combine(path, updateInfo.ProccessName + ".exe");
 
-                        if (current != newVersion)
                         {
                             current = current.Replace(".", "");
                             int iCurrent = int.Parse(current);
@@ -90,7 +89,7 @@ namespace PizzaApplication.Forms
         private async void ActualizarApp()
         {
 
-            var client = new GitHubClient(new ProductHeaderValue("PizzaApp"));
+            var client = new GitHubClient(new ProductHeaderValue("PizzaApp"), new Uri(System.Configuration.ConfigurationManager.AppSettings["GitHubApiUrl"]));
             var releases = await client.Repository.Release.GetAll("QuanoFen", "PizzaApp");
             var latestVersion = releases[0].TagName;
             var downloadUrl = "";
@@ -123,7 +122,7 @@ namespace PizzaApplication.Forms
                                 lblTexto.Text = "Descargando...";
                             });
 
-                            webClient.DownloadFileTaskAsync(new Uri(downloadUrl), path + "\\Update" + latestVersion + ".rar").Wait();
+                            webClient.DownloadFileTaskAsync(new Uri(downloadUrl), System.IO.Path.Combine(path, "Update" + latestVersion + ".rar")).Wait();
                             Thread.Sleep(2000);
                         }
                     });
@@ -134,7 +133,7 @@ namespace PizzaApplication.Forms
 
                     await Task.Run(() =>
                     {
-                        using (Stream stream = File.OpenRead(rarFilePath + "\\Update" + latestVersion + ".rar"))
+                        using (Stream stream = File.OpenRead(System.IO.Path.Combine(rarFilePath, "Update" + latestVersion + ".rar")))
                         {
                             using (var archive = ArchiveFactory.Open(stream))
                             {
@@ -187,7 +186,7 @@ namespace PizzaApplication.Forms
                     Thread.Sleep(2000);
                     lblPorcentaje.Text = "100%";
                     lblTexto.Text = "Eliminando archivos innecesarios...";
-                    System.IO.File.Delete(rarFilePath + "\\Update" + latestVersion + ".rar");
+                    System.IO.File.Delete(System.IO.Path.Combine(rarFilePath, "Update" + latestVersion + ".rar"));
                     System.IO.File.Delete(checkVersion);
                 }
 
