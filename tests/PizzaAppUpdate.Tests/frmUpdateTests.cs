@@ -33,7 +33,9 @@ namespace PizzaAppUpdate.Tests
             {
                 ("null", "Faltan datos, Debe Iniciar la aplicacion primero"),
                 ("{\"CurrentVersion\":\"1.0.3\",\"NewVersion\":\"1.0.3\",\"ProccessName\":\"PizzaApp\"}", "Ya tienes la ultima Versión..."),
-                ("{\"CurrentVersion\":\"1.1.0\",\"NewVersion\":\"1.0.9\",\"ProccessName\":\"PizzaApp\"}", "Tienes una Versión más Reciente..."),
+                ("{\"CurrentVersion\":\"1.0\",\"NewVersion\":\"1.0.0\",\"ProccessName\":\"PizzaApp\"}", "Ya tienes la ultima Versión..."),
+                ("{\"CurrentVersion\":\"1.10\",\"NewVersion\":\"1.9.1\",\"ProccessName\":\"PizzaApp\"}", "Tienes una Versión más Reciente..."),
+                ("{\"CurrentVersion\":\"1.0.0-beta\",\"NewVersion\":\"1.0.1\",\"ProccessName\":\"PizzaApp\"}", "Faltan datos, Debe Iniciar la aplicacion primero"),
             };
             foreach (var (contenido, texto) in cases)
             {
@@ -64,15 +66,26 @@ namespace PizzaAppUpdate.Tests
             string package = Path.Combine(root, "package");
             string release = Path.Combine(root, "QuanoFen", "PizzaApp", "v1.0.1");
             Directory.CreateDirectory(Path.Combine(package, "docs"));
-            Directory.CreateDirectory(release);
             File.WriteAllText(Path.Combine(package, "docs", "leeme.txt"), root);
             File.Copy(Path.Combine(Folder, "GitHubReleases.exe"), Path.Combine(package, "PizzaApp.exe"));
-            ZipFile.CreateFromDirectory(package, Path.Combine(release, "PizzaApp.zip"));
             File.WriteAllText(CheckVersion, "{\"CurrentVersion\":\"1.0.0\",\"NewVersion\":\"1.0.1\",\"ProccessName\":\"PizzaApp\"}");
             var stub = Process.Start("mono", $"\"{Path.Combine(Folder, "GitHubReleases.exe")}\" \"{root}\" 18182");
             try
             {
                 Thread.Sleep(1000);
+                var sinVersiones = new frmUpdate();
+                var texto = sinVersiones.Controls["lblTexto"];
+                var cerrar = (Button)sinVersiones.Controls["btnCerrar"];
+                using (var timer = new System.Windows.Forms.Timer { Interval = 100, Enabled = true })
+                {
+                    timer.Tick += (sender, e) => { if (cerrar.Enabled) cerrar.PerformClick(); };
+                    Application.Run(sinVersiones);
+                }
+                Assert.StartsWith("No se pudo actualizar", texto.Text);
+                Assert.True(File.Exists(CheckVersion));
+
+                Directory.CreateDirectory(release);
+                ZipFile.CreateFromDirectory(package, Path.Combine(release, "PizzaApp.zip"));
                 var form = new frmUpdate();
                 var porcentaje = form.Controls["lblPorcentaje"];
                 Application.Run(form);

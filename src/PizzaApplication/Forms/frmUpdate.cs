@@ -50,16 +50,15 @@ namespace PizzaApplication.Forms
                         string newVersion = updateInfo.NewVersion;
                         appPath = System.IO.Path.Combine(path, updateInfo.ProccessName + ".exe");
 
+                        current = string.Join(".", (current + ".0.0.0").Split('.').Take(4));
+                        newVersion = string.Join(".", (newVersion + ".0.0.0").Split('.').Take(4));
+                        if (Version.TryParse(current, out Version vCurrent) && Version.TryParse(newVersion, out Version vNew))
                         {
-                            current = current.Replace(".", "");
-                            int iCurrent = int.Parse(current);
-                            newVersion = newVersion.Replace(".", "");
-                            int iNew = int.Parse(newVersion);
-                            if (iCurrent < iNew)
+                            if (vCurrent < vNew)
                             {
                                 ActualizarApp();
                             }
-                            else if (iCurrent == iNew)
+                            else if (vCurrent == vNew)
                             {
                                 lblTexto.Text = "Ya tienes la ultima Versión...";
                                 btnCerrar.Enabled = true;
@@ -70,6 +69,11 @@ namespace PizzaApplication.Forms
                                 btnCerrar.Enabled = true;
                             }
 
+                        }
+                        else
+                        {
+                            lblTexto.Text = "Faltan datos, Debe Iniciar la aplicacion primero";
+                            btnCerrar.Enabled = true;
                         }
                     }
                 }
@@ -89,115 +93,128 @@ namespace PizzaApplication.Forms
         private async void ActualizarApp()
         {
 
-            var client = new GitHubClient(new ProductHeaderValue("PizzaApp"), new Uri(System.Configuration.ConfigurationManager.AppSettings["GitHubApiUrl"]));
-            var releases = await client.Repository.Release.GetAll("QuanoFen", "PizzaApp");
-            var latestVersion = releases[0].TagName;
-            var downloadUrl = "";
-
-            if (releases[0].Assets.Count() > 0)
+            try
             {
-                downloadUrl = releases[0].Assets[0].BrowserDownloadUrl;
+                var client = new GitHubClient(new ProductHeaderValue("PizzaApp"), new Uri(System.Configuration.ConfigurationManager.AppSettings["GitHubApiUrl"]));
+                var releases = await client.Repository.Release.GetAll("QuanoFen", "PizzaApp");
+                var latestVersion = releases[0].TagName;
+                var downloadUrl = "";
 
-                using (WebClient webClient = new WebClient())
+                if (releases[0].Assets.Count() > 0)
                 {
-                    await Task.Run(() =>
+                    downloadUrl = releases[0].Assets[0].BrowserDownloadUrl;
+
+                    using (WebClient webClient = new WebClient())
                     {
-                        using (WebClient webClient = new WebClient())
+                        await Task.Run(() =>
                         {
-                            webClient.DownloadProgressChanged += (sender, e) =>
+                            using (WebClient webClient = new WebClient())
                             {
-                                this.Invoke((MethodInvoker)delegate
-                                {
-                                    progressBar1.Value = e.ProgressPercentage;
-                                });
-                                this.Invoke((MethodInvoker)delegate
-                                {
-                                    lblPorcentaje.Text = e.ProgressPercentage.ToString() + "%";
-                                });
-
-                            };
-
-                            this.Invoke((MethodInvoker)delegate
-                            {
-                                lblTexto.Text = "Descargando...";
-                            });
-
-                            webClient.DownloadFileTaskAsync(new Uri(downloadUrl), System.IO.Path.Combine(path, "Update" + latestVersion + ".rar")).Wait();
-                            Thread.Sleep(2000);
-                        }
-                    });
-
-
-                    string rarFilePath = path;
-                    string extractPath = path;
-
-                    await Task.Run(() =>
-                    {
-                        using (Stream stream = File.OpenRead(System.IO.Path.Combine(rarFilePath, "Update" + latestVersion + ".rar")))
-                        {
-                            using (var archive = ArchiveFactory.Open(stream))
-                            {
-                                this.Invoke((MethodInvoker)delegate
-                                {
-                                    progressBar1.Value = 0;
-                                });
-
-                                this.Invoke((MethodInvoker)delegate
-                                {
-                                    progressBar1.Maximum = archive.Entries.Count();
-                                });
-
-                                this.Invoke((MethodInvoker)delegate
-                                {
-                                    lblTexto.Text = "Extrayendo archivos...";
-                                });
-
-                                foreach (var entry in archive.Entries)
+                                webClient.DownloadProgressChanged += (sender, e) =>
                                 {
                                     this.Invoke((MethodInvoker)delegate
                                     {
-                                        progressBar1.Value += 1;
+                                        progressBar1.Value = e.ProgressPercentage;
+                                    });
+                                    this.Invoke((MethodInvoker)delegate
+                                    {
+                                        lblPorcentaje.Text = e.ProgressPercentage.ToString() + "%";
                                     });
 
-                                    // Calcular el porcentaje de progreso
-                                    int progreso = (int)(((double)progressBar1.Value / (double)progressBar1.Maximum) * 100);
+                                };
+
+                                this.Invoke((MethodInvoker)delegate
+                                {
+                                    lblTexto.Text = "Descargando...";
+                                });
+
+                                webClient.DownloadFileTaskAsync(new Uri(downloadUrl), System.IO.Path.Combine(path, "Update" + latestVersion + ".rar")).Wait();
+                                Thread.Sleep(2000);
+                            }
+                        });
+
+
+                        string rarFilePath = path;
+                        string extractPath = path;
+
+                        await Task.Run(() =>
+                        {
+                            using (Stream stream = File.OpenRead(System.IO.Path.Combine(rarFilePath, "Update" + latestVersion + ".rar")))
+                            {
+                                using (var archive = ArchiveFactory.Open(stream))
+                                {
+                                    this.Invoke((MethodInvoker)delegate
+                                    {
+                                        progressBar1.Value = 0;
+                                    });
 
                                     this.Invoke((MethodInvoker)delegate
                                     {
-                                        lblPorcentaje.Text = progreso.ToString() + "%";
+                                        progressBar1.Maximum = archive.Entries.Count();
                                     });
 
-                                    if (!entry.IsDirectory)
+                                    this.Invoke((MethodInvoker)delegate
                                     {
-                                        // Solo extraeremos los arvhivos
-                                        entry.WriteToDirectory(extractPath, new ExtractionOptions
+                                        lblTexto.Text = "Extrayendo archivos...";
+                                    });
+
+                                    foreach (var entry in archive.Entries)
+                                    {
+                                        this.Invoke((MethodInvoker)delegate
                                         {
-                                            ExtractFullPath = true,
-                                            Overwrite = true
+                                            progressBar1.Value += 1;
                                         });
+
+                                        // Calcular el porcentaje de progreso
+                                        int progreso = (int)(((double)progressBar1.Value / (double)progressBar1.Maximum) * 100);
+
+                                        this.Invoke((MethodInvoker)delegate
+                                        {
+                                            lblPorcentaje.Text = progreso.ToString() + "%";
+                                        });
+
+                                        if (!entry.IsDirectory)
+                                        {
+                                            // Solo extraeremos los arvhivos
+                                            entry.WriteToDirectory(extractPath, new ExtractionOptions
+                                            {
+                                                ExtractFullPath = true,
+                                                Overwrite = true
+                                            });
+                                        }
                                     }
                                 }
+
                             }
 
-                        }
+                        });
 
-                    });
+                        await Task.Delay(2000);
+                        lblPorcentaje.Text = "100%";
+                        lblTexto.Text = "Eliminando archivos innecesarios...";
+                        System.IO.File.Delete(System.IO.Path.Combine(rarFilePath, "Update" + latestVersion + ".rar"));
+                        System.IO.File.Delete(checkVersion);
+                    }
 
-                    Thread.Sleep(2000);
-                    lblPorcentaje.Text = "100%";
-                    lblTexto.Text = "Eliminando archivos innecesarios...";
-                    System.IO.File.Delete(System.IO.Path.Combine(rarFilePath, "Update" + latestVersion + ".rar"));
-                    System.IO.File.Delete(checkVersion);
+                    await StartApplication();
                 }
-
-                StartApplication();
+                else
+                {
+                    lblTexto.Text = "No hay archivos para descargar...";
+                    btnCerrar.Enabled = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                lblTexto.Text = "No se pudo actualizar: " + ex.GetBaseException().Message;
+                btnCerrar.Enabled = true;
             }
         }
 
-        public void StartApplication()
+        public async Task StartApplication()
         {
             lblTexto.Text = "Abriendo Aplicación...";
-            Thread.Sleep(2000);
+            await Task.Delay(2000);
             if (appPath.EndsWith(".exe"))
             {
                 System.Diagnostics.Process.Start(appPath);
