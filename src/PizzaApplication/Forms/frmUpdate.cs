@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Threading.Tasks;
 using PizzaAppUpdate;
 using System.Text.Json;
-using System.Drawing.Imaging;
 
 namespace PizzaApplication.Forms
 {
