@@ -103,97 +103,94 @@ namespace PizzaApplication.Forms
                 {
                     downloadUrl = releases[0].Assets[0].BrowserDownloadUrl;
 
-                    using (WebClient webClient = new WebClient())
+                    await Task.Run(() =>
                     {
-                        await Task.Run(() =>
+                        using (WebClient webClient = new WebClient())
                         {
-                            using (WebClient webClient = new WebClient())
+                            webClient.DownloadProgressChanged += (sender, e) =>
                             {
-                                webClient.DownloadProgressChanged += (sender, e) =>
+                                this.Invoke((MethodInvoker)delegate
                                 {
-                                    this.Invoke((MethodInvoker)delegate
-                                    {
-                                        progressBar1.Value = e.ProgressPercentage;
-                                    });
-                                    this.Invoke((MethodInvoker)delegate
-                                    {
-                                        lblPorcentaje.Text = e.ProgressPercentage.ToString() + "%";
-                                    });
+                                    progressBar1.Value = e.ProgressPercentage;
+                                });
+                                this.Invoke((MethodInvoker)delegate
+                                {
+                                    lblPorcentaje.Text = e.ProgressPercentage.ToString() + "%";
+                                });
 
-                                };
+                            };
+
+                            this.Invoke((MethodInvoker)delegate
+                            {
+                                lblTexto.Text = "Descargando...";
+                            });
+
+                            webClient.DownloadFileTaskAsync(new Uri(downloadUrl), System.IO.Path.Combine(path, "Update" + latestVersion + ".rar")).Wait();
+                            Thread.Sleep(2000);
+                        }
+                    });
+
+
+                    string rarFilePath = path;
+                    string extractPath = path;
+
+                    await Task.Run(() =>
+                    {
+                        using (Stream stream = File.OpenRead(System.IO.Path.Combine(rarFilePath, "Update" + latestVersion + ".rar")))
+                        {
+                            using (var archive = ArchiveFactory.Open(stream))
+                            {
+                                this.Invoke((MethodInvoker)delegate
+                                {
+                                    progressBar1.Value = 0;
+                                });
 
                                 this.Invoke((MethodInvoker)delegate
                                 {
-                                    lblTexto.Text = "Descargando...";
+                                    progressBar1.Maximum = archive.Entries.Count();
                                 });
 
-                                webClient.DownloadFileTaskAsync(new Uri(downloadUrl), System.IO.Path.Combine(path, "Update" + latestVersion + ".rar")).Wait();
-                                Thread.Sleep(2000);
-                            }
-                        });
+                                this.Invoke((MethodInvoker)delegate
+                                {
+                                    lblTexto.Text = "Extrayendo archivos...";
+                                });
 
-
-                        string rarFilePath = path;
-                        string extractPath = path;
-
-                        await Task.Run(() =>
-                        {
-                            using (Stream stream = File.OpenRead(System.IO.Path.Combine(rarFilePath, "Update" + latestVersion + ".rar")))
-                            {
-                                using (var archive = ArchiveFactory.Open(stream))
+                                foreach (var entry in archive.Entries)
                                 {
                                     this.Invoke((MethodInvoker)delegate
                                     {
-                                        progressBar1.Value = 0;
+                                        progressBar1.Value += 1;
                                     });
+
+                                    // Calcular el porcentaje de progreso
+                                    int progreso = (int)(((double)progressBar1.Value / (double)progressBar1.Maximum) * 100);
 
                                     this.Invoke((MethodInvoker)delegate
                                     {
-                                        progressBar1.Maximum = archive.Entries.Count();
+                                        lblPorcentaje.Text = progreso.ToString() + "%";
                                     });
 
-                                    this.Invoke((MethodInvoker)delegate
+                                    if (!entry.IsDirectory)
                                     {
-                                        lblTexto.Text = "Extrayendo archivos...";
-                                    });
-
-                                    foreach (var entry in archive.Entries)
-                                    {
-                                        this.Invoke((MethodInvoker)delegate
+                                        // Solo extraeremos los arvhivos
+                                        entry.WriteToDirectory(extractPath, new ExtractionOptions
                                         {
-                                            progressBar1.Value += 1;
+                                            ExtractFullPath = true,
+                                            Overwrite = true
                                         });
-
-                                        // Calcular el porcentaje de progreso
-                                        int progreso = (int)(((double)progressBar1.Value / (double)progressBar1.Maximum) * 100);
-
-                                        this.Invoke((MethodInvoker)delegate
-                                        {
-                                            lblPorcentaje.Text = progreso.ToString() + "%";
-                                        });
-
-                                        if (!entry.IsDirectory)
-                                        {
-                                            // Solo extraeremos los arvhivos
-                                            entry.WriteToDirectory(extractPath, new ExtractionOptions
-                                            {
-                                                ExtractFullPath = true,
-                                                Overwrite = true
-                                            });
-                                        }
                                     }
                                 }
-
                             }
 
-                        });
+                        }
 
-                        await Task.Delay(2000);
-                        lblPorcentaje.Text = "100%";
-                        lblTexto.Text = "Eliminando archivos innecesarios...";
-                        System.IO.File.Delete(System.IO.Path.Combine(rarFilePath, "Update" + latestVersion + ".rar"));
-                        System.IO.File.Delete(checkVersion);
-                    }
+                    });
+
+                    await Task.Delay(2000);
+                    lblPorcentaje.Text = "100%";
+                    lblTexto.Text = "Eliminando archivos innecesarios...";
+                    System.IO.File.Delete(System.IO.Path.Combine(rarFilePath, "Update" + latestVersion + ".rar"));
+                    System.IO.File.Delete(checkVersion);
 
                     await StartApplication();
                 }
