@@ -131,12 +131,9 @@ namespace PizzaApplication.Forms
                     });
 
 
-                    string rarFilePath = path;
-                    string extractPath = path;
-
                     await Task.Run(() =>
                     {
-                        using (Stream stream = File.OpenRead(System.IO.Path.Combine(rarFilePath, "Update" + latestVersion + ".rar")))
+                        using (Stream stream = File.OpenRead(System.IO.Path.Combine(path, "Update" + latestVersion + ".rar")))
                         {
                             using (var archive = ArchiveFactory.Open(stream))
                             {
@@ -173,7 +170,7 @@ namespace PizzaApplication.Forms
                                     if (!entry.IsDirectory)
                                     {
                                         // Solo extraeremos los arvhivos
-                                        entry.WriteToDirectory(extractPath, new ExtractionOptions
+                                        entry.WriteToDirectory(path, new ExtractionOptions
                                         {
                                             ExtractFullPath = true,
                                             Overwrite = true
@@ -189,7 +186,7 @@ namespace PizzaApplication.Forms
                     await Task.Delay(2000);
                     lblPorcentaje.Text = "100%";
                     lblTexto.Text = "Eliminando archivos innecesarios...";
-                    System.IO.File.Delete(System.IO.Path.Combine(rarFilePath, "Update" + latestVersion + ".rar"));
+                    System.IO.File.Delete(System.IO.Path.Combine(path, "Update" + latestVersion + ".rar"));
                     System.IO.File.Delete(checkVersion);
 
                     await StartApplication();
