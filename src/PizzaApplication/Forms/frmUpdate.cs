@@ -160,7 +160,7 @@ namespace PizzaApplication.Forms
                                     });
 
                                     // Calcular el porcentaje de progreso
-                                    int progreso = (int)(((double)progressBar1.Value / (double)progressBar1.Maximum) * 100);
+                                    int progreso = (int)(((double)progressBar1.Value / progressBar1.Maximum) * 100);
 
                                     this.Invoke((MethodInvoker)delegate
                                     {
@@ -169,7 +169,7 @@ namespace PizzaApplication.Forms
 
                                     if (!entry.IsDirectory)
                                     {
-                                        // Solo extraeremos los arvhivos
+                                        // Solo extraeremos los archivos
                                         entry.WriteToDirectory(path, new ExtractionOptions
                                         {
                                             ExtractFullPath = true,
